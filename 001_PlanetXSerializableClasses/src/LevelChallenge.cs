@@ -1,0 +1,9 @@
+namespace PlanetXSerializableClasses
+{
+    public enum LevelChallenge
+    {
+        None = 0,
+        SpeedChallenge = 1,
+        PlatformChallenge = 2
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GetCameraForCanvas : MonoBehaviour
+{
+	void OnLevelWasLoaded(int _i)
+	{
+		GetComponent<Canvas>().worldCamera = Camera.main;
+	}
+}
