@@ -627,18 +627,18 @@ global::ProtoBuf.ProtoWriter.WriteBytes(val, dest);
 			if (val != default(global::PlanetXSerializableClasses.LevelChallenge))
 			{
 				global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
-				// Each member maps to an explicit wire number (Normal 0, Platform 1, Speed 2), so
+				// Each member maps to an explicit wire number (None 0, PlatformChallenge 1, SpeedChallenge 2), so
 				// the stored numbers do not depend on the enum's own underlying values. The
 				// Read(LevelChallenge) overload must use the same table.
 				switch (val)
 				{
-					case global::PlanetXSerializableClasses.LevelChallenge.Normal:
+					case global::PlanetXSerializableClasses.LevelChallenge.None:
 						global::ProtoBuf.ProtoWriter.WriteInt32((int)0, dest);
 						break;
-					case global::PlanetXSerializableClasses.LevelChallenge.Platform:
+					case global::PlanetXSerializableClasses.LevelChallenge.PlatformChallenge:
 						global::ProtoBuf.ProtoWriter.WriteInt32((int)1, dest);
 						break;
-					case global::PlanetXSerializableClasses.LevelChallenge.Speed:
+					case global::PlanetXSerializableClasses.LevelChallenge.SpeedChallenge:
 						global::ProtoBuf.ProtoWriter.WriteInt32((int)2, dest);
 						break;
 					default:
@@ -697,7 +697,7 @@ global::ProtoBuf.ProtoWriter.WriteBytes(val, dest);
 				if(instance == null) { instance = new global::PlanetXSerializableClasses.LevelData(); global::ProtoBuf.ProtoReader.NoteObject(instance, source); }
 				{
 					// Hands off to the enum reader, which takes the varint and maps 0, 1 and 2
-					// back to Normal, Platform and Speed; the default passed in has no effect on
+					// back to None, PlatformChallenge and SpeedChallenge; the default passed in has no effect on
 					// the result.
 					global::PlanetXSerializableClasses.LevelChallenge val = Read(default(global::PlanetXSerializableClasses.LevelChallenge), source);
 					instance.challenge = val;
@@ -1085,13 +1085,13 @@ global::ProtoBuf.ProtoReader.EndSubItem(token, source);
 		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 		switch (value)
 		{
-			case global::PlanetXSerializableClasses.LevelChallenge.Normal:
+			case global::PlanetXSerializableClasses.LevelChallenge.None:
 				global::ProtoBuf.ProtoWriter.WriteInt32((int)0, dest);
 				break;
-			case global::PlanetXSerializableClasses.LevelChallenge.Platform:
+			case global::PlanetXSerializableClasses.LevelChallenge.PlatformChallenge:
 				global::ProtoBuf.ProtoWriter.WriteInt32((int)1, dest);
 				break;
-			case global::PlanetXSerializableClasses.LevelChallenge.Speed:
+			case global::PlanetXSerializableClasses.LevelChallenge.SpeedChallenge:
 				global::ProtoBuf.ProtoWriter.WriteInt32((int)2, dest);
 				break;
 			default:
@@ -1100,7 +1100,7 @@ global::ProtoBuf.ProtoReader.EndSubItem(token, source);
 		}
 	}
 	/// <summary>
-	/// Turns a varint into a LevelChallenge through the fixed table 0 Normal, 1 Platform, 2 Speed.
+	/// Turns a varint into a LevelChallenge through the fixed table 0 None, 1 PlatformChallenge, 2 SpeedChallenge.
 	/// The value argument only selects this overload and is never read.
 	/// </summary>
 	private static global::PlanetXSerializableClasses.LevelChallenge Read(global::PlanetXSerializableClasses.LevelChallenge value, global::ProtoBuf.ProtoReader source)
@@ -1110,9 +1110,9 @@ global::ProtoBuf.ProtoReader.EndSubItem(token, source);
 		int raw = source.ReadInt32();
 		switch (raw)
 		{
-			case (int)0: return global::PlanetXSerializableClasses.LevelChallenge.Normal;
-			case (int)1: return global::PlanetXSerializableClasses.LevelChallenge.Platform;
-			case (int)2: return global::PlanetXSerializableClasses.LevelChallenge.Speed;
+			case (int)0: return global::PlanetXSerializableClasses.LevelChallenge.None;
+			case (int)1: return global::PlanetXSerializableClasses.LevelChallenge.PlatformChallenge;
+			case (int)2: return global::PlanetXSerializableClasses.LevelChallenge.SpeedChallenge;
 			// Any other number raises an error through the reader; the return after that call only
 			// completes this path.
 			default: source.ThrowEnumException(typeof(global::PlanetXSerializableClasses.LevelChallenge), raw); return default(global::PlanetXSerializableClasses.LevelChallenge);

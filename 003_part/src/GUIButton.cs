@@ -166,13 +166,13 @@ public class GUIButton : Button
 				}
 				break;
 			case MenuState.Explore_Mode:
-				ModeSelectWindow.instance.ModeSelected(PlanetXSerializableClasses.LevelChallenge.Explore);
+				ModeSelectWindow.instance.ModeSelected(PlanetXSerializableClasses.LevelChallenge.None);
 				break;
 			case MenuState.Speed_Mode:
-				ModeSelectWindow.instance.ModeSelected(PlanetXSerializableClasses.LevelChallenge.Speed);
+				ModeSelectWindow.instance.ModeSelected(PlanetXSerializableClasses.LevelChallenge.SpeedChallenge);
 				break;
 			case MenuState.Platform_Mode:
-				ModeSelectWindow.instance.ModeSelected(PlanetXSerializableClasses.LevelChallenge.Platform);
+				ModeSelectWindow.instance.ModeSelected(PlanetXSerializableClasses.LevelChallenge.PlatformChallenge);
 				break;
 			case MenuState.NextLevel:
 				SceneManager.LoadNextLevel();

@@ -59,7 +59,7 @@ public class Level1Tutorial : MonoBehaviour
         {
             player = gameObject.GetComponent<Player>();
 
-            if(player.levelChallenge == PlanetXSerializableClasses.LevelChallenge.NONE)
+            if(player.levelChallenge == PlanetXSerializableClasses.LevelChallenge.None)
             {
 			    StartCoroutine(Tutorials(gameObject.transform));
             }

@@ -20,7 +20,7 @@ public class Level3Tutorial : MonoBehaviour
 	{
 		if(type == ObjectTypes.Player)
         {
-            if (gameObject.GetComponent<Player>().levelChallenge != PlanetXSerializableClasses.LevelChallenge.NONE)
+            if (gameObject.GetComponent<Player>().levelChallenge != PlanetXSerializableClasses.LevelChallenge.None)
             {
                 Destroy(this.gameObject);
             }

@@ -68,9 +68,9 @@ public class LevelLoader : MonoBehaviour
             return;
         }
         levelGrades = LevelGradesManager.instance.GetLevelGrades(currentLevel);
-        ChallengeGUI.maxTime = levelChallenge == LevelChallenge.TIME ? levelGrades.maxTime : int.MaxValue;
-        PlatformController.maxPlatformCount = levelChallenge == LevelChallenge.PLATFORM_COUNT ? levelGrades.platformCount : int.MaxValue;
-        ChallengeGUI.maxPlatformCount = levelChallenge == LevelChallenge.PLATFORM_COUNT ? levelGrades.platformCount : int.MaxValue;
+        ChallengeGUI.maxTime = levelChallenge == LevelChallenge.SpeedChallenge ? levelGrades.maxTime : int.MaxValue;
+        PlatformController.maxPlatformCount = levelChallenge == LevelChallenge.PlatformChallenge ? levelGrades.platformCount : int.MaxValue;
+        ChallengeGUI.maxPlatformCount = levelChallenge == LevelChallenge.PlatformChallenge ? levelGrades.platformCount : int.MaxValue;
     }
 
     /// <summary>
@@ -130,7 +130,7 @@ public class LevelLoader : MonoBehaviour
             ChallengeGUI.startCountdown();
         }
 
-        if (levelChallenge == LevelChallenge.TIME)
+        if (levelChallenge == LevelChallenge.SpeedChallenge)
         {
             var i = 3;
             while (i > 0)
@@ -145,7 +145,7 @@ public class LevelLoader : MonoBehaviour
         if (levelGrades != null)
         {
             playerComponent.levelChallenge = levelChallenge;
-            playerComponent.maxTime = (levelChallenge == LevelChallenge.TIME ? levelGrades.maxTime : int.MaxValue);
+            playerComponent.maxTime = (levelChallenge == LevelChallenge.SpeedChallenge ? levelGrades.maxTime : int.MaxValue);
         }
 
         Events.ObjectSpawned(ObjectTypes.Player, player);

@@ -147,7 +147,7 @@ public class Player : MonoBehaviour {
     
 	private IEnumerator LevelTime ()
 	{
-        if (levelChallenge == LevelChallenge.Time)
+        if (levelChallenge == LevelChallenge.SpeedChallenge)
         {
             while (levelActive && !dead)
             {

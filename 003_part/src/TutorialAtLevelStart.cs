@@ -19,7 +19,7 @@ public class TutorialAtLevelStart : MonoBehaviour
     {
         if (type == ObjectTypes.Player)
         {
-            if (gameObject.GetComponent<Player>().levelChallenge != PlanetXSerializableClasses.LevelChallenge.NONE)
+            if (gameObject.GetComponent<Player>().levelChallenge != PlanetXSerializableClasses.LevelChallenge.None)
             {
                 Destroy(this.gameObject);
             }
