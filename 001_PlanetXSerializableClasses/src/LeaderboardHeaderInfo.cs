@@ -10,10 +10,10 @@ namespace PlanetXSerializableClasses
 
         public LeaderboardHeaderInfo() { }
 
-        public LeaderboardHeaderInfo(ushort _type, byte[] _data)
+        public LeaderboardHeaderInfo(ushort typeOfData, byte[] data = null)
         {
-            typeOfData = _type;
-            data = _data;
+            this.typeOfData = typeOfData;
+            this.data = data;
         }
     }
 }

@@ -45,7 +45,7 @@ public class LeaderboardClient
             clientInfo.certCollection.Add(new X509Certificate2(certificates.certFile, certificates.cert));
             RSACryptoServiceProvider key = new RSACryptoServiceProvider();
             key.FromXmlString(certificates.certKey);
-            clientInfo.certCollection[0].PrivateKey = key;
+            if (!clientInfo.certCollection[0].HasPrivateKey) clientInfo.certCollection[0].PrivateKey = key;
             hostFromFile = certificates.hostName;
             portFromFile = certificates.hostPort;
             hashKey      = Convert.FromBase64String(certificates.hashKey);
@@ -61,7 +61,7 @@ public class LeaderboardClient
         {
             tryingToConnect = true;
             mySocketState.socket = new TcpClient();
-            mySocketState.socket.Client.Blocking = false;
+            // the connect below blocks on the DNS callback's thread; SSLHandshakeCompleted makes the socket non-blocking
 
             IAsyncResult result = Dns.BeginGetHostAddresses(hostFromFile, new AsyncCallback(GetServerIP), null);
             
@@ -425,6 +425,7 @@ public class LeaderboardClient
             {
                 _client.dynamicBuffer = new byte[_client.sizeOfCurrentMessage];
                 _client.dynamicBufferSize = 0;
+                if (leftOverData == 0) leftOverData = _lengthReceived; // 0 means the whole stream is this partial message
 
                 Buffer.BlockCopy(!_hadPreviousData ? _client.buffer : _stream.ToArray(), !_hadPreviousData ? _lengthReceived - leftOverData : (int)_stream.Length - leftOverData, _client.dynamicBuffer, _client.dynamicBufferSize, leftOverData);
                 _client.dynamicBufferSize += leftOverData;

@@ -50,6 +50,8 @@ public class PlantsAnimator : MonoBehaviour
         }
     }
 
+    void Start() { StartCoroutine(PlantAnimations()); }
+
     public static void GenerateList()
     {
         allPlants = new List<Plant>();
