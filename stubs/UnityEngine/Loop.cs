@@ -99,7 +99,10 @@ namespace UnityEngine
             foreach (var mb in prefab.GetComponentsInChildren<MonoBehaviour>(true)) { StopCoroutines(mb); mb.live = false; }
         }
 
-        public static void LoadScene(int index)
+        // The player's first scene gets no OnLevelWasLoaded; a scene loaded later does.
+        public static void LoadScene(int index) => LoadScene(index, false);
+
+        internal static void LoadScene(int index, bool levelWasLoaded)
         {
             foreach (var go in objects.ToArray())
                 if (!go.destroyed && go.transform.parentT == null && !go.prefab && !go.dontDestroy) DestroyNow(go);
@@ -111,7 +114,7 @@ namespace UnityEngine
             finally { building = false; }
             foreach (var go in built) WakeObject(go);
             built.Clear();
-            foreach (var mb in behaviours.ToArray()) if (Runnable(mb)) Send(mb, "OnLevelWasLoaded", index);
+            if (levelWasLoaded) foreach (var mb in behaviours.ToArray()) if (Runnable(mb)) Send(mb, "OnLevelWasLoaded", index);
         }
 
         // Sends OnApplicationQuit to every active behaviour, as Unity does when the player quits.
@@ -161,7 +164,7 @@ namespace UnityEngine
                 if (op.allowSceneActivation)
                 {
                     loads.RemoveAt(0);
-                    LoadScene(op.level);
+                    LoadScene(op.level, true);
                     op.progress = 1;
                     op.isDone = true;
                 }
