@@ -72,11 +72,12 @@ static class Program
 		return Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.name == name && Visible(o) && has(o));
 	}
 
-	// a control whose image a panel has faded out can't be hit
+	// a control whose image a panel has faded out, or that is off-screen, can't be hit
 	static bool Visible(GameObject o)
 	{
 		var image = o.GetComponent<Image>();
-		return !image || image.enabled;
+		var rect = o.GetComponent<RectTransform>();
+		return (!image || image.enabled) && (!rect || Mathf.Abs(rect.position.x) <= Screen.width / 2);
 	}
 
 	static void Click(string name)

@@ -15,7 +15,7 @@ static class Scenes
 	static bool keptBuilt;
 	static GameObject playerPrefab, platformControllerPrefab, audioManagerPrefab, sceneManagerPrefab, plantsAnimatorPrefab, lavaPrefab;
 
-	// the level layout: ground from x -12 to 20 with its top at y 0.5, a pit from 1.5 to 5.5, spawn at -9, exit at 17
+	// the level layout: ground from x -13 to 20 with its top at y 0.5, a pit from 1.5 to 5.5, spawn at -9, exit at 17
 	const float SpawnX = -9f, SpawnY = 1.5f, ExitX = 17f;
 
 	public static void Start()
@@ -290,7 +290,8 @@ static class Scenes
 		At(UI("Level Glow", canvas, typeof(Image), typeof(LevelSelectedGlow)), -1000, -1000);
 		At(UI("Arrow", canvas, typeof(Image), typeof(ArrowPendula)), -650, 100).GetComponent<ArrowPendula>().pendulaDistance = 5;
 
-		var mode = UI("Mode Select", canvas, typeof(Image), typeof(ModeSelectWindow)).GetComponent<ModeSelectWindow>();
+		// off-screen to the left until a level is chosen; ModeSelectWindow slides it in to x -557
+		var mode = At(UI("Mode Select", canvas, typeof(Image), typeof(ModeSelectWindow)), -1500, 0).GetComponent<ModeSelectWindow>();
 		mode.lerpTime = 0.3f;
 		mode.speedMedal = UI("Speed Medal", mode.transform, typeof(Image)).GetComponent<Image>();
 		mode.platformMedal = UI("Platform Medal", mode.transform, typeof(Image)).GetComponent<Image>();
@@ -427,7 +428,7 @@ static class Scenes
 
 		// ground tiles on GroundLayer, with a pit from x 1.5 to 5.5
 		var tiles = At(Make("Tiles", null, typeof(CheckTilePositions)), 0, -50).transform;
-		for (var x = -12; x <= 20; x++)
+		for (var x = -13; x <= 20; x++)
 		{
 			if (x >= 2 && x <= 5)
 				continue;
