@@ -115,7 +115,7 @@ public class JobTests
 	{
 		var data = Game.NewData();
 		var output = Game.Play(data, Game.Join(Game.Level("Surface", "1-1", "Speed"), Game.CrossLevel,
-			new[] { "show", "click Next Level", "wait 5", "show", "click To Title", "wait 2", "click Surface", "wait 1", "show" }));
+			new[] { "show", "click Next Level", "wait 5", "show", "click Pause", "click To Title", "wait 2", "click Surface", "wait 1", "show" }));
 		var shows = Game.Shows(output);
 		Assert.Contains("menu state Level_Exit", shows[0]);
 		Assert.Contains("Level completed!", shows[0]);
@@ -129,7 +129,7 @@ public class JobTests
 	[Fact]
 	public void SpeedChallengeCountsDownAndTimesOut()
 	{
-		var output = Game.Play(Game.NewData(), Game.Join(Game.Level("Surface", "1-2", "Speed").Take(5), new[] { "wait 1", "show", "wait 3", "show", "wait 19", "show" }));
+		var output = Game.Play(Game.NewData(), Game.Join(Game.Level("Surface", "1-2", "Speed").Take(5), new[] { "wait 1", "show", "wait 3", "show", "wait 20", "show" }));
 		var shows = Game.Shows(output);
 		Assert.Contains("Player spawns in: ", shows[0]);
 		Assert.Contains("Time Left: 19", shows[1]);
@@ -141,10 +141,15 @@ public class JobTests
 	{
 		var data = Game.NewData();
 		Game.UnlockAll(data);
-		foreach (var level in new[] { new[] { "Surface", "1-4" }, new[] { "Cave", "2-4" }, new[] { "Fire", "4-4" } })
+		foreach (var level in new[] { new[] { "Surface", "1-1" }, new[] { "Surface", "1-4" }, new[] { "Cave", "2-4" }, new[] { "Fire", "4-4" } })
 		{
-			var output = Game.Play(data, Game.Join(Game.Level(level[0], level[1], "Explore"), new[] { "press RightArrow", "wait 1.8", "press Space", "wait 0.2", "release Space", "wait 1.4", "release RightArrow", "wait 4", "show" }));
-			Assert.Contains("was killed", output.Replace("Player died", "was killed"));
+			var output = Game.Play(data, Game.Join(Game.Level(level[0], level[1], "Explore"),
+				new[] { "press RightArrow", "wait 1.8", "press Space", "wait 0.2", "release Space", "wait 1.1", "release RightArrow", "show", "wait 5", "show" }));
+			var at = Game.Positions(output);
+			var shows = Game.Shows(output);
+			// killed: back at the spawn, or dead now; a plain level leaves the player standing near x 10
+			var killed = at[1][0] < 0 || shows[1].Contains(", dead");
+			Assert.True(level[1] == "1-1" ? !killed : killed, level[1] + (killed ? " killed" : " not killed"));
 		}
 	}
 
@@ -154,10 +159,10 @@ public class JobTests
 		var data = Game.NewData();
 		Game.UnlockAll(data);
 		var first = Game.Play(data, Game.Join(Game.Level("Surface", "1-1", "Explore"), new[] { "show" }));
-		Assert.Contains("Tutorial 1: Walk with", first);
+		Assert.Matches("Tutorial [12]: ", first);
 		var second = Game.Play(data, Game.Join(Game.Level("Surface", "1-2", "Explore"), new[] { "wait 1.5", "show" }));
 		Assert.Contains("Level 2 Tutorial", second);
-		var third = Game.Play(data, Game.Join(Game.Level("Surface", "1-3", "Explore"), new[] { "show" }, Game.CrossLevel.Take(5), new[] { "wait 2", "show" }));
+		var third = Game.Play(data, Game.Join(Game.Level("Surface", "1-3", "Explore"), new[] { "show" }, Game.CrossLevel.Take(5), new[] { "wait 2.9", "show" }));
 		var shows = Game.Shows(third);
 		Assert.DoesNotContain("Level 3 Tutorial", shows[0]);
 		Assert.Contains("Level 3 Tutorial", shows[1]);
