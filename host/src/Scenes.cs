@@ -162,6 +162,17 @@ static class Scenes
 	// objects kept across loads, built on the first load of scene 0 only
 	static void BuildKept()
 	{
+		// the canvas is kept by ErrorBox, its direct child
+		// MenuContent and MenuLinks stay on the always-active canvas: they must hear menu events and level loads
+		// while ShowMenu hides the menu
+		var canvas = UI("Canvas", null, typeof(Canvas), typeof(GTFOCanvas), typeof(GetCameraForCanvas), typeof(EventSystem), typeof(Settings), typeof(GameSettings),
+			typeof(MenuContent), typeof(MenuLinks)).transform;
+		// the error box first, so that it hears the errors of the others' waking (a save that can't be read)
+		var errorBox = UI("ErrorBox", canvas, typeof(Image), typeof(ErrorBox)).GetComponent<ErrorBox>();
+		errorBox.textBox = Label(errorBox.transform, "Error", "");
+		errorBox.lerpTime = 0.3f;
+		MakeButton("Hide Error", errorBox.transform, errorBox.HideBox);
+
 		// _PX holds the scene manager and the ambience and is kept by the DontDestroyOnLoad component
 		var px = Make("_PX", null, typeof(DontDestroyOnLoad));
 		Make("SceneManager", px.transform, typeof(SceneManager));
@@ -184,20 +195,11 @@ static class Scenes
 		Make("PXAds", px.transform, typeof(PXAds));
 		Make("Client", null, typeof(Client));
 
-		// the canvas is kept by ErrorBox, its direct child
-		// MenuContent and MenuLinks stay on the always-active canvas: they must hear menu events and level loads
-		// while ShowMenu hides the menu
-		var canvas = UI("Canvas", null, typeof(Canvas), typeof(GTFOCanvas), typeof(GetCameraForCanvas), typeof(EventSystem), typeof(Settings), typeof(GameSettings),
-			typeof(MenuContent), typeof(MenuLinks)).transform;
 		BuildHud(canvas);
 		var menu = UI("Menu", canvas).transform;
 		showMenu = canvas.gameObject.AddComponent<ShowMenu>();
 		showMenu.menu = menu.gameObject;
 		BuildMenu(canvas, menu);
-		var errorBox = UI("ErrorBox", canvas, typeof(Image), typeof(ErrorBox)).GetComponent<ErrorBox>();
-		errorBox.textBox = Label(errorBox.transform, "Error", "");
-		errorBox.lerpTime = 0.3f;
-		MakeButton("Hide Error", errorBox.transform, errorBox.HideBox);
 	}
 
 	// on-screen controls in a level: challenge counters, joystick, jump/platform button, pause
@@ -303,6 +305,7 @@ static class Scenes
 		options.musicToggle = MakeButton("Music", options.transform, options.ToggleMusic).GetComponent<Image>();
 		options.sfxToggle = MakeButton("Sound", options.transform, options.ToggleSFX).GetComponent<Image>();
 		MakeButton("Vibration", options.transform, options.ToggleVibration);
+		MakeButton("Send Statistics", options.transform, LevelStatistics.SendStats);
 
 		// account creation, login and messages
 		var account = UI("Account", canvas, typeof(Account), typeof(GUIAccountIntermedior));

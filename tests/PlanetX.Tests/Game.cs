@@ -42,14 +42,26 @@ static class Game
 		return Process.Start(info);
 	}
 
-	/// <summary>Starts the game, types the commands, quits, and returns all it printed.</summary>
+	/// <summary>
+	/// Starts the game, types the commands, quits, and returns all it printed. `pause SECONDS` is the test's own:
+	/// it waits that long in real time before typing on, so that the network can answer between frames.
+	/// </summary>
 	public static string Play(string data, params string[] commands)
 	{
 		using (var game = Start(Exe("host", "PlanetX.exe"), data))
 		{
 			var output = game.StandardOutput.ReadToEndAsync();
 			var errors = game.StandardError.ReadToEndAsync();
-			game.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
+			foreach (var command in commands.Concat(new[] { "quit" }))
+			{
+				if (command.StartsWith("pause "))
+				{
+					Thread.Sleep((int)(float.Parse(command.Substring(6), System.Globalization.CultureInfo.InvariantCulture) * 1000));
+					continue;
+				}
+				game.StandardInput.WriteLine(command);
+				game.StandardInput.Flush();
+			}
 			game.StandardInput.Close();
 			if (!game.WaitForExit(180000))
 				game.Kill();

@@ -174,11 +174,13 @@ public class JobTests
 		var data = Game.NewData();
 		Game.UnlockAll(data);
 		var output = Game.Play(data, Game.Join(new[] { "show" }, Game.Level("Cave", "2-1", "Explore"), new[] { "show", "click Pause", "click To Title", "wait 6", "show" },
-			Game.Level("Ice", "3-1", "Explore"), new[] { "show" }));
+			Game.Level("Ice", "3-10", "Explore"), new[] { "show" }));
 		var shows = Game.Shows(output);
 		Assert.Contains("ambience Menu ambience", shows[0]);
+		Assert.StartsWith("level 11,", shows[1]);
 		Assert.Contains("ambience Earth ambience at volume 1.00", shows[1]);
 		Assert.Contains("ambience Menu ambience", shows[2]);
+		Assert.StartsWith("level 30,", shows[3]);
 		Assert.Contains("ambience Ice ambience", shows[3]);
 	}
 }
