@@ -91,12 +91,14 @@ public class JobTests
 	public void PlatformsSpawnInMidAirAndCountAgainstTheChallenge()
 	{
 		var output = Game.Play(Game.NewData(), Game.Join(Game.Level("Surface", "1-1", "Platforms"),
-			new[] { "show", "press Space", "wait 0.3", "release Space", "wait 0.1", "press Space", "wait 0.1", "release Space", "show", "wait 6", "show" }));
+			new[] { "show", "press Space", "wait 0.3", "release Space", "wait 0.1", "press Space", "wait 0.1", "release Space", "show", "wait 1", "show", "wait 6", "show" }));
 		var shows = Game.Shows(output);
 		Assert.Contains("Platforms left: 5", shows[0]);
 		Assert.Contains("platforms 1", shows[1]);
 		Assert.Contains("Platforms left: 4", shows[1]);
-		Assert.DoesNotContain("platforms 1", shows[2]);
+		Assert.True(Game.Positions(shows[2])[0][1] > 2f, "stands on the platform in mid-air");
+		Assert.DoesNotContain("platforms 1", shows[3]);
+		Assert.Equal(1.3f, Game.Positions(shows[3])[0][1], 1);
 	}
 
 	[Fact]
