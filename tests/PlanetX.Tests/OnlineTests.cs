@@ -32,6 +32,14 @@ public sealed class Services : IDisposable
 	public string ServerLog { get { lock (serverLog) return serverLog.ToString(); } }
 	public string MailLog { get { lock (mailLog) return mailLog.ToString(); } }
 
+	/// <summary>The log once it holds the text, or as it is after five seconds: their lines come in on their own threads.</summary>
+	public static string Once(Func<string> log, string text)
+	{
+		for (var i = 0; i < 50 && !log().Contains(text); i++)
+			Thread.Sleep(100);
+		return log();
+	}
+
 	public void Dispose()
 	{
 		foreach (var process in new[] { server, mail })
@@ -45,7 +53,7 @@ public sealed class Services : IDisposable
 public class OnlineTests : IClassFixture<Services>
 {
 	readonly Services services;
-	static readonly string[] Connect = { "wait 0.5", "pause 1.5", "wait 0.5" };
+	static readonly string[] Connect = { "wait 0.5", "pause 2.5", "wait 0.5" };
 
 	public OnlineTests(Services services)
 	{
@@ -78,7 +86,7 @@ public class OnlineTests : IClassFixture<Services>
 		Assert.Contains("Error: The email entered doesn't seem to be valid", shows[2]);
 		Assert.Contains("Error: Account successfully created!", shows[3]);
 		Assert.Contains("Error: Account creation failed: username or email already exist", shows[4]);
-		Assert.Contains("UserCreation ann <ann@example.com>: id", services.ServerLog);
+		Assert.Contains("UserCreation ann <ann@example.com>: id", Services.Once(() => services.ServerLog, "UserCreation ann"));
 	}
 
 	[Fact]
@@ -108,7 +116,7 @@ public class OnlineTests : IClassFixture<Services>
 			new[] { "click Login", "wait 1" }, LogIn("cid", "pw"), Game.Level("Surface", "1-1", "Speed"), Game.CrossLevel,
 			new[] { "wait 0.2", "pause 1", "wait 0.5", "click To Title", "wait 2", "click Leaderboard", "wait 0.5", "pause 1", "wait 1", "show", "click Next Board", "wait 0.5", "show" }));
 		Assert.Contains("Level 1 was handled by server", output);
-		Assert.Contains("LevelData from cid: Level: 1", services.ServerLog);
+		Assert.Contains("LevelData from cid: Level: 1", Services.Once(() => services.ServerLog, "LevelData from cid"));
 		var shows = Game.Shows(output);
 		Assert.Matches(@"Speed Top: (\d\. \w+ - [\d.]+ \| )*\d\. CID - [\d.]+", shows[shows.Length - 2]);
 		Assert.Matches(@"Speed Best: Your best: [1-9][\d.]*", shows[shows.Length - 2]);
@@ -123,6 +131,7 @@ public class OnlineTests : IClassFixture<Services>
 		var output = Game.Play(data, Game.Join(new[] { "wait 1", "show" }, Game.Level("Surface", "1-1", "Explore"), Game.CrossLevel,
 			new[] { "click To Title", "wait 2", "click Send Statistics", "pause 1" }));
 		Assert.Contains("Error: Bug occured!", Game.Shows(output)[0]);
+		Services.Once(() => services.MailLog, "Level: 1, Seconds: ");
 		Assert.Contains("Subject: PlanetX bug report", services.MailLog);
 		Assert.Contains("PlanetXSaving.LoadFromFile, ProtoException", services.MailLog);
 		Assert.Contains("Subject: PlanetX level statistics", services.MailLog);
