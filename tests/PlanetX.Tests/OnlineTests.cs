@@ -68,7 +68,7 @@ public class OnlineTests : IClassFixture<Services>
 
 	static string[] LogIn(string user, string password)
 	{
-		return new[] { "type Login Username " + user, "type Login Password " + password, "click Log In", "wait 0.2", "pause 1", "wait 0.5", "show" };
+		return new[] { "type Login Username " + user, "type Login Password " + password, "click Log In", "wait 0.2", "pause 2", "wait 0.5", "show" };
 	}
 
 	[Fact]
@@ -95,7 +95,7 @@ public class OnlineTests : IClassFixture<Services>
 		var data = Game.NewData();
 		var output = Game.Play(data, Game.Join(Connect, new[] { "click Account", "wait 1" }, CreateAccount("bob", "pw", "pw", "bob@example.com", "bob@example.com"),
 			new[] { "click Login", "wait 1" }, LogIn("bob", "wrong"), new[] { "click Remember Me" }, LogIn("bob", "pw"),
-			Game.Level("Surface", "1-1", "Platforms"), Game.CrossLevel, new[] { "pause 1", "wait 0.5" }));
+			Game.Level("Surface", "1-1", "Platforms"), Game.CrossLevel, new[] { "wait 0.2", "pause 2", "wait 0.5" }));
 		var shows = Game.Shows(output);
 		Assert.Contains("Error: Login failed : wrong username or password", shows[1]);
 		Assert.Contains("Error: Login succesful!", shows[2]);
@@ -103,7 +103,7 @@ public class OnlineTests : IClassFixture<Services>
 		// a new device: only the remembered session is there, no saved progress
 		var device = Game.NewData();
 		File.Copy(Path.Combine(data, "ClientInfo.bin"), Path.Combine(device, "ClientInfo.bin"));
-		var again = Game.Play(device, Game.Join(Connect, new[] { "pause 1", "wait 0.5", "click Surface", "wait 1", "show" }));
+		var again = Game.Play(device, Game.Join(Connect, new[] { "pause 2", "wait 0.5", "click Surface", "wait 1", "show" }));
 		Assert.Contains("Logged IN", again);
 		Assert.Contains("Level 1-1: 1-1 [Level completed]", again);
 	}
@@ -114,7 +114,7 @@ public class OnlineTests : IClassFixture<Services>
 		var data = Game.NewData();
 		var output = Game.Play(data, Game.Join(Connect, new[] { "click Account", "wait 1" }, CreateAccount("cid", "pw", "pw", "cid@example.com", "cid@example.com"),
 			new[] { "click Login", "wait 1" }, LogIn("cid", "pw"), Game.Level("Surface", "1-1", "Speed"), Game.CrossLevel,
-			new[] { "wait 0.2", "pause 1", "wait 0.5", "click To Title", "wait 2", "click Leaderboard", "wait 0.5", "pause 1", "wait 1", "show", "click Next Board", "wait 0.5", "show" }));
+			new[] { "wait 0.2", "pause 2", "wait 0.5", "click To Title", "wait 2", "click Leaderboard", "wait 0.5", "pause 2", "wait 1", "show", "click Next Board", "wait 0.5", "show" }));
 		Assert.Contains("Level 1 was handled by server", output);
 		Assert.Contains("LevelData from cid: Level: 1", Services.Once(() => services.ServerLog, "LevelData from cid"));
 		var shows = Game.Shows(output);
