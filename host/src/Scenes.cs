@@ -39,7 +39,11 @@ static class Scenes
 
 	static GameObject Make(string name, Transform parent, params Type[] components)
 	{
-		var go = new GameObject(name);
+		return Place(new GameObject(name), parent, components);
+	}
+
+	static GameObject Place(GameObject go, Transform parent, Type[] components)
+	{
 		if (parent)
 			go.transform.SetParent(parent, false);
 		foreach (var type in components)
@@ -55,12 +59,7 @@ static class Scenes
 
 	static GameObject UI(string name, Transform parent, params Type[] components)
 	{
-		var go = new GameObject(name, typeof(RectTransform));
-		if (parent)
-			go.transform.SetParent(parent, false);
-		foreach (var type in components)
-			go.AddComponent(type);
-		return go;
+		return Place(new GameObject(name, typeof(RectTransform)), parent, components);
 	}
 
 	static Text Label(Transform parent, string name, string text)

@@ -238,13 +238,16 @@ namespace UnityEngine
         internal static void Deactivate(GameObject go)
         {
             foreach (var c in go.components.ToArray())
-                if (c is MonoBehaviour mb)
-                {
-                    StopCoroutines(mb);
-                    if (mb.live) { mb.live = false; Send(mb, "OnDisable"); }
-                }
+                if (c is MonoBehaviour mb) Disable(mb);
             foreach (var t in go.transform.children.ToArray())
                 if (t.gameObject.activeSelf) Deactivate(t.gameObject);
+        }
+
+        // Stops the behaviour's coroutines and sends OnDisable if it was enabled.
+        static void Disable(MonoBehaviour mb)
+        {
+            StopCoroutines(mb);
+            if (mb.live) { mb.live = false; Send(mb, "OnDisable"); }
         }
 
         internal static void EnabledChanged(MonoBehaviour mb)
@@ -271,8 +274,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour mb)
                 {
-                    StopCoroutines(mb);
-                    if (mb.live) { mb.live = false; Send(mb, "OnDisable"); }
+                    Disable(mb);
                     if (mb.awoken) Send(mb, "OnDestroy");
                 }
                 c.go.components.Remove(c);
