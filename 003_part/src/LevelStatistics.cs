@@ -98,7 +98,7 @@ public static class LevelStatistics
             }
         }
 
-        if (pxData.dataToSend.Count > 0)
+        if (pxData.dataToSend != null && pxData.dataToSend.Count > 0)
         {
             var send = new EmailSender();
             send.Send(pxData.dataToSend);

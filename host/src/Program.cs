@@ -47,15 +47,24 @@ static class Program
 					Console.WriteLine("unknown key: " + rest);
 				break;
 			case "click":
-				Click(rest);
-				break;
 			case "type":
-				Type(rest);
-				break;
 			case "touch":
 			case "drag":
 			case "untouch":
-				Touch(verb, rest);
+				// as under the engine, an exception in a control's handler is logged and the game goes on
+				try
+				{
+					if (verb == "click")
+						Click(rest);
+					else if (verb == "type")
+						Type(rest);
+					else
+						Touch(verb, rest);
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
 				break;
 			case "show":
 				Show();

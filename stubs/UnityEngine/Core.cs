@@ -223,7 +223,7 @@ namespace UnityEngine
         public static void Log(object message) => Write(LogType.Log, Text(message), Trace());
         public static void LogWarning(object message) => Write(LogType.Warning, Text(message), Trace());
         public static void LogError(object message) => Write(LogType.Error, Text(message), Trace());
-        internal static void Exception(Exception e) => Write(LogType.Exception, e.GetType().Name + ": " + e.Message, e.StackTrace ?? "");
+        public static void LogException(Exception e) => Write(LogType.Exception, e.GetType().Name + ": " + e.Message, e.StackTrace ?? "");
         static string Text(object message) => message == null ? "Null" : message.ToString();
         static string Trace() => new System.Diagnostics.StackTrace(2, true).ToString();
         // One line to standard output; logMessageReceived is raised on the main thread only, as Unity does.

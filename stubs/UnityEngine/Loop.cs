@@ -48,7 +48,7 @@ namespace UnityEngine
                 steppedFrame = Engine.frame;
                 bool more;
                 try { more = routine.MoveNext(); }
-                catch (Exception e) { Debug.Exception(e); more = false; }
+                catch (Exception e) { Debug.LogException(e); more = false; }
                 if (done) return;
                 if (!more)
                 {
@@ -331,8 +331,8 @@ namespace UnityEngine
                 var args = method.GetParameters().Length == 0 ? null : new[] { arg };
                 if (method.Invoke(mb, args) is IEnumerator routine) mb.StartCoroutine(routine);
             }
-            catch (TargetInvocationException e) { Debug.Exception(e.InnerException ?? e); }
-            catch (Exception e) { Debug.Exception(e); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+            catch (Exception e) { Debug.LogException(e); }
         }
     }
 }

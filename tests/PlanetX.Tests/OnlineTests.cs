@@ -137,4 +137,15 @@ public class OnlineTests : IClassFixture<Services>
 		Assert.Contains("Subject: PlanetX level statistics", services.MailLog);
 		Assert.Contains("Level: 1, Seconds: ", services.MailLog);
 	}
+
+	[Fact]
+	public void StatisticsWithNothingRecordedAreNotSentAndTheGameGoesOn()
+	{
+		Func<int> mails = () => services.MailLog.Split(new[] { "Subject: PlanetX level statistics" }, StringSplitOptions.None).Length;
+		var before = mails();
+		var output = Game.Play(Game.NewData(), "wait 0.5", "click Send Statistics", "pause 1", "wait 0.5", "show");
+		Assert.Contains("No data to send", output);
+		Assert.Single(Game.Shows(output));
+		Assert.Equal(before, mails());
+	}
 }
