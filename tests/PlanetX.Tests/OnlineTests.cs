@@ -121,6 +121,8 @@ public class OnlineTests : IClassFixture<Services>
 		Assert.Matches(@"Speed Top: (\d\. \w+ - [\d.]+ \| )*\d\. CID - [\d.]+", shows[shows.Length - 2]);
 		Assert.Matches(@"Speed Best: Your best: [1-9][\d.]*", shows[shows.Length - 2]);
 		Assert.Contains("Leaderboard Level: LEVEL 1-2", shows[shows.Length - 1]);
+		// nobody has a result in level 1-2: its lists are empty (the empty lists arrive as none), not the level before's
+		Assert.DoesNotMatch(@"\d\. \w+ - ", shows[shows.Length - 1]);
 	}
 
 	[Fact]
