@@ -70,6 +70,11 @@ public class ModeSelectWindow : MonoBehaviour {
 	
 	public void HideWindow()
 	{
+		// A second request while hiding (or hidden) lets the running slide finish.
+		if(currentState == State.Hidden)
+		{
+			return;
+		}
 		StopAllCoroutines();
 		StartCoroutine(LerpWindow(State.Hidden));
 	}

@@ -81,12 +81,12 @@ static class Program
 		return Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.name == name && Visible(o) && has(o));
 	}
 
-	// a control whose image a panel has faded out, or that is off-screen, can't be hit
+	// a control whose graphic (image or label) a panel has faded out, or that is off-screen, can't be hit
 	static bool Visible(GameObject o)
 	{
-		var image = o.GetComponent<Image>();
+		var graphic = o.GetComponent<Graphic>();
 		var rect = o.GetComponent<RectTransform>();
-		return (!image || image.enabled) && (!rect || Mathf.Abs(rect.position.x) <= Screen.width / 2);
+		return (!graphic || graphic.enabled) && (!rect || (Mathf.Abs(rect.position.x) <= Screen.width / 2 && Mathf.Abs(rect.position.y) <= Screen.height / 2));
 	}
 
 	static void Click(string name)
@@ -171,7 +171,7 @@ static class Program
 		var fields = active.Where(o => o.GetComponent<InputField>()).Select(o => o.name).ToList();
 		if (fields.Count > 0)
 			Console.WriteLine("fields: " + string.Join(", ", fields));
-		foreach (var o in active)
+		foreach (var o in active.Where(Visible))
 		{
 			// a button's label is shown under the button's name, with the button's sprite (a level's completion)
 			var owner = o.name == "Label" ? o.transform.parent.gameObject : o;

@@ -167,7 +167,8 @@ static class Scenes
 		var canvas = UI("Canvas", null, typeof(Canvas), typeof(GTFOCanvas), typeof(GetCameraForCanvas), typeof(EventSystem), typeof(Settings), typeof(GameSettings),
 			typeof(MenuContent), typeof(MenuLinks)).transform;
 		// the error box first, so that it hears the errors of the others' waking (a save that can't be read)
-		var errorBox = UI("ErrorBox", canvas, typeof(Image), typeof(ErrorBox)).GetComponent<ErrorBox>();
+		// it waits above the screen, where ErrorBox slides it back to after showing a message at y 298
+		var errorBox = At(UI("ErrorBox", canvas, typeof(Image), typeof(ErrorBox)), 0, 700).GetComponent<ErrorBox>();
 		errorBox.textBox = Label(errorBox.transform, "Error", "");
 		errorBox.lerpTime = 0.3f;
 		MakeButton("Hide Error", errorBox.transform, errorBox.HideBox);
@@ -231,14 +232,18 @@ static class Scenes
 		var links = canvas.GetComponent<MenuLinks>();
 		var pause = MakeButton("Pause", canvas.Find("HUD"), () => showMenu.DisplayMenu(true));
 
-		// title navigation, faded out in levels by MenuLinks
+		// title navigation: text buttons, whose label is what is seen and hit, faded out in levels by MenuLinks
 		var start = UI("Start Links", menu).transform;
 		var startTexts = new List<Text>();
 		foreach (var nav in new[] { "Surface", "Cave", "Ice", "Fire", "Leaderboard", "Account", "Login" })
 		{
 			var state = nav == "Surface" ? MenuState.LevelSelect_Surface : nav == "Cave" ? MenuState.LevelSelect_Cave : nav == "Ice" ? MenuState.LevelSelect_Ice
 				: nav == "Fire" ? MenuState.LevelSelect_Fire : nav == "Leaderboard" ? MenuState.Leaderboard : nav == "Account" ? MenuState.Account_Creation : MenuState.Account_Login;
-			startTexts.Add(MakeGUIButton(nav, start, state, nav).GetComponentInChildren<Text>());
+			var link = UI(nav, start, typeof(Text), typeof(GUIButton));
+			link.GetComponent<GUIButton>().buttonType = state;
+			var text = link.GetComponent<Text>();
+			text.text = nav;
+			startTexts.Add(text);
 		}
 		MakeGUIButton("Back", menu, MenuState.Menu);
 		// pause menu and challenge counters: MenuLinks fades them in when a level loads and out at the title,

@@ -51,6 +51,7 @@ public class JobTests
 		Assert.DoesNotContain("Help Text", shows[2]);
 		Assert.Contains("Help [off]", shows[2]);
 		Assert.Contains("level 1, menu shown", shows[3]);
+		Assert.DoesNotMatch(@"buttons: .*\b(Surface|Cave|Login)\b", shows[3]);
 		Assert.Contains("time scale 0", shows[3]);
 		Assert.Contains("Resume", shows[3]);
 		Assert.Contains("level 1, menu hidden", shows[4]);
@@ -71,6 +72,7 @@ public class JobTests
 		Assert.Contains("Explore, Speed, Platforms", shows[1]);
 		Assert.StartsWith("level 3,", shows[2]);
 		Assert.Contains("challenge PlatformChallenge", shows[2]);
+		Assert.DoesNotMatch(@"buttons: .*\b(Explore|Speed|Platforms)\b", shows[2]);
 	}
 
 	[Fact]

@@ -130,9 +130,12 @@ public class OnlineTests : IClassFixture<Services>
 	{
 		var data = Game.NewData();
 		File.WriteAllBytes(Path.Combine(data, "GameData.bin"), new byte[] { 0x0f });
-		var output = Game.Play(data, Game.Join(new[] { "wait 1", "show" }, Game.Level("Surface", "1-1", "Explore"), Game.CrossLevel,
+		var output = Game.Play(data, Game.Join(new[] { "wait 1", "show", "click Hide Error", "wait 2", "show" }, Game.Level("Surface", "1-1", "Explore"), Game.CrossLevel,
 			new[] { "click To Title", "wait 2", "click Send Statistics", "pause 1" }));
-		Assert.Contains("Error: Bug occured!", Game.Shows(output)[0]);
+		var shows = Game.Shows(output);
+		Assert.Contains("Error: Bug occured!", shows[0]);
+		Assert.DoesNotContain("Error: Bug occured!", shows[1]);
+		Assert.DoesNotContain("Hide Error", shows[1]);
 		Services.Once(() => services.MailLog, "Level: 1, Seconds: ");
 		Assert.Contains("Subject: PlanetX bug report", services.MailLog);
 		Assert.Contains("PlanetXSaving.LoadFromFile, ProtoException", services.MailLog);
