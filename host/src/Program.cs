@@ -47,24 +47,15 @@ static class Program
 					Console.WriteLine("unknown key: " + rest);
 				break;
 			case "click":
+				Handle(() => Click(rest));
+				break;
 			case "type":
+				Handle(() => Type(rest));
+				break;
 			case "touch":
 			case "drag":
 			case "untouch":
-				// as under the engine, an exception in a control's handler is logged and the game goes on
-				try
-				{
-					if (verb == "click")
-						Click(rest);
-					else if (verb == "type")
-						Type(rest);
-					else
-						Touch(verb, rest);
-				}
-				catch (Exception e)
-				{
-					Debug.LogException(e);
-				}
+				Handle(() => Touch(verb, rest));
 				break;
 			case "show":
 				Show();
@@ -74,6 +65,19 @@ static class Program
 				break;
 		}
 		return true;
+	}
+
+	// as under the engine, an exception in a control's handler is logged and the game goes on
+	static void Handle(Action input)
+	{
+		try
+		{
+			input();
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e);
+		}
 	}
 
 	static GameObject Active(string name, Func<GameObject, bool> has)

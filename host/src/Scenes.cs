@@ -239,10 +239,8 @@ static class Scenes
 		{
 			var state = nav == "Surface" ? MenuState.LevelSelect_Surface : nav == "Cave" ? MenuState.LevelSelect_Cave : nav == "Ice" ? MenuState.LevelSelect_Ice
 				: nav == "Fire" ? MenuState.LevelSelect_Fire : nav == "Leaderboard" ? MenuState.Leaderboard : nav == "Account" ? MenuState.Account_Creation : MenuState.Account_Login;
-			var link = UI(nav, start, typeof(Text), typeof(GUIButton));
-			link.GetComponent<GUIButton>().buttonType = state;
-			var text = link.GetComponent<Text>();
-			text.text = nav;
+			var text = Label(start, nav, nav);
+			text.gameObject.AddComponent<GUIButton>().buttonType = state;
 			startTexts.Add(text);
 		}
 		MakeGUIButton("Back", menu, MenuState.Menu);

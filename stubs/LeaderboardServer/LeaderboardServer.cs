@@ -132,11 +132,11 @@ public static class LeaderboardServer
 				}
 			case Leaderboard_Data.Leaderboard:
 				{
-					var results = accounts.SelectMany(a => a.results.Select(r => new { a, r }));
+					var results = accounts.SelectMany(a => a.results.Select(r => new { a, r })).ToLookup(x => x.r.levelNumber);
 					// one info for each of the game's 40 levels, with empty lists where nobody has a result
 					for (int number = 1; number <= 40; number++)
 					{
-						var level = results.Where(x => x.r.levelNumber == number).ToList();
+						var level = results[number];
 						LeaderboardInfo info = new LeaderboardInfo { level = number, averageSuccessRate = level.Select(x => 1f / (1 + Math.Max(0, x.r.deathCount))).DefaultIfEmpty().Average() };
 						info.speedChallenge = level.Where(x => x.r.challenge == LevelChallenge.SpeedChallenge).GroupBy(x => x.a)
 							.Select(p => p.OrderBy(x => x.r.timeInSeconds).First()).OrderBy(x => x.r.timeInSeconds).Take(10)
@@ -146,7 +146,7 @@ public static class LeaderboardServer
 							.Select(x => new LeaderboardElement(x.a.playerName, x.r.platforms, x.a.id)).ToList();
 						answers.Add(new LeaderboardHeaderInfo(_header.typeOfData, NetworkHelper.PackageData(info)));
 					}
-					Console.WriteLine(_from + " Leaderboard: " + answers.Count + " levels, " + results.Count() + " results");
+					Console.WriteLine(_from + " Leaderboard: " + answers.Count + " levels, " + results.Sum(level => level.Count()) + " results");
 					break;
 				}
 			case Leaderboard_Data.Logout:
