@@ -36,6 +36,11 @@ public class Account : MonoBehaviour
 		GUIManager.menuEvent += GUIManager_menuEvent;
 	}
 
+	void OnDestroy()
+	{
+		GUIManager.menuEvent -= GUIManager_menuEvent;
+	}
+
 	void GUIManager_menuEvent (MenuState _state, System.Action _callback)
 	{
 		switch (_state)
@@ -80,6 +85,10 @@ public class Account : MonoBehaviour
 		{
 			creation.SetActive(false);
 		}
+		else
+		{
+			currentlyShowing = MenuState.Account_Creation;
+		}
 		
 		_callback();
 	}
@@ -96,6 +105,10 @@ public class Account : MonoBehaviour
 		if (!_show)
 		{
 			login.SetActive(false);
+		}
+		else
+		{
+			currentlyShowing = MenuState.Account_Login;
 		}
 		
 		_callback();
@@ -115,6 +128,10 @@ public class Account : MonoBehaviour
 		{
 			messages.SetActive(false);
 		}	
+		else
+		{
+			currentlyShowing = MenuState.Account_Messages;
+		}
 		
 		_callback();
 	}

@@ -76,7 +76,7 @@ public class AmbiencePlayer : MonoBehaviour {
 		// again each frame until one exists.
 		if(target)
 			myTransform.position = target.position;
-		else
+		else if(Camera.main)
 			target = Camera.main.transform;
 	}
 
@@ -127,6 +127,8 @@ public class AmbiencePlayer : MonoBehaviour {
 
 	public void ToggleMute()
 	{
+		if(Options.optionSettings == null)
+			return;
 		myAudio.mute = !Options.optionSettings.music;
 		if(AudioManager.instance != null)
 		AudioManager.instance.UpdateSources();

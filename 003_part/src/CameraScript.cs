@@ -49,7 +49,7 @@ public class CameraScript : MonoBehaviour
     /// <summary>
     /// How is the screen ratio
     /// </summary>
-    private float screenRatio = ((float)Screen.width / (float)Screen.height);
+    private float screenRatio;
 
     /// <summary>
     /// Setup values and subscribe to events
@@ -142,6 +142,7 @@ public class CameraScript : MonoBehaviour
     {
         float yDiff = 0;
         var height = cameraSize * 2;
+        screenRatio = ((float)Screen.width / (float)Screen.height);
         var width = screenRatio * height;
 
         newPosition.x = Mathf.Clamp(newPosition.x,

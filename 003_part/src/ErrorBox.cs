@@ -89,6 +89,7 @@ public class ErrorBox : MonoBehaviour
     #region public methods
     public void ShowError(string message = null, bool _sendBug = true)
     {
+        active = true;
         if (!string.IsNullOrEmpty(message))
         {
             textBox.text = message;
@@ -127,6 +128,8 @@ public class ErrorBox : MonoBehaviour
 		    yield return null;
 	    }
 	    timeSpent = 0f;
+	    if (hideBox)
+		    active = false;
 
 	    totalTime = 2 + (messageLength / 20);
 	    while ((timeSpent += Time.unscaledDeltaTime) < totalTime)
@@ -140,6 +143,7 @@ public class ErrorBox : MonoBehaviour
 
     public void HideBox()
     {
+	    StopAllCoroutines(); // the shown message's timer would hide the next one early
 	    StartCoroutine(LerpBox(0, true));
     }
 
@@ -172,6 +176,7 @@ public class ErrorBox : MonoBehaviour
 			sb.AppendLine();
 		}
 		sender.Send(sb.ToString());
+		errors.Clear();
 	}
 	#endregion
 	public struct ErrorMessage

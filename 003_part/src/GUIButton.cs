@@ -16,8 +16,9 @@ public class GUIButton : Button
 	public Sprite completedSprite;
 	public Sprite uncompletedSprite;
 
-	void OnEnable()
+	protected override void OnEnable()
 	{
+		base.OnEnable();
 		GUIManager.menuEvent += GUIManager_menuEvent;
 		onClick.AddListener(Clicked);
 
@@ -38,8 +39,9 @@ public class GUIButton : Button
 		selectedLevel = null;
 	}
 
-	void OnDisable()
+	protected override void OnDisable()
 	{
+		base.OnDisable();
 		GUIManager.menuEvent -= GUIManager_menuEvent;
 		onClick.RemoveListener(Clicked);
 	}

@@ -128,7 +128,7 @@ internal class GUIHelper
 			_weights[i] = new Vector2(Random.Range(-100f, 100f), Random.Range(-100f, 100f));
 			_durations[i] = Random.Range(_duration - 0.2f, _duration + 0.2f);
 		}
-		Vector3 _originalPosition = _transforms[0].position;
+		Vector3 _originalPosition = _transforms[0].localPosition;
 		float _t = 0;
 		float _weightMultiplyer = 0;
 		float _maxDuration = Mathf.Max(_durations);

@@ -73,11 +73,22 @@ public class LeaderboardClient
     }
     private void GetServerIP(IAsyncResult _result)
     {
-        IPAddress[] ipArray = Dns.EndGetHostAddresses(_result);
-        if (ipArray == null)
-            mySocketState.socket.Connect(hostFromFile, portFromFile);
-        else
-            mySocketState.socket.Connect(ipArray, portFromFile);
+        try
+        {
+            IPAddress[] ipArray = Dns.EndGetHostAddresses(_result);
+            if (ipArray == null)
+                mySocketState.socket.Connect(hostFromFile, portFromFile);
+            else
+                mySocketState.socket.Connect(ipArray, portFromFile);
+        }
+        catch (Exception e)
+        {
+            // the attempt is over: CheckingConnection stops at the null socket and a later Connect may try again
+            Debug.Log("GetServerIP: " + e.Message);
+            mySocketState.socket.Close();
+            mySocketState.socket = null;
+            tryingToConnect = false;
+        }
     }
 
     private IEnumerator CheckingConnection()
@@ -264,10 +275,7 @@ public class LeaderboardClient
                 return true;
             case SslPolicyErrors.RemoteCertificateChainErrors:
                 Console.WriteLine("RemoteCertificateChainErrors");
-                if (chain.ChainStatus.Length == 1 && chain.ChainStatus[0].Status == X509ChainStatusFlags.UntrustedRoot)
-                    return true;
-                else
-                    return false;
+                return false;
             case SslPolicyErrors.RemoteCertificateNameMismatch:
                 Console.WriteLine("RemoteCertificateNameMismatch");
                 return false;
@@ -316,6 +324,7 @@ public class LeaderboardClient
             Debug.Log("Authentication failed - closing the connection.");
             client.sslStream.Close();
             client.socket.Close();
+            tryingToConnect = false;
         }
         catch(Exception e)
         {
@@ -530,13 +539,13 @@ public class LeaderboardClient
     #region Saving and loading
     private ClientInformation LoadClientInfo()  // Skal alltid finnes hvis man har spillt før, ellers lag en
     {
-        return File.Exists(Application.persistentDataPath + @"\ClientInfo.bin") ? LoadFromDisk() ?? CreateNewClientInformation() : CreateNewClientInformation();
+        return File.Exists(Path.Combine(Application.persistentDataPath, "ClientInfo.bin")) ? LoadFromDisk() ?? CreateNewClientInformation() : CreateNewClientInformation();
     }
     private ClientInformation LoadFromDisk()
     {
         try
         {
-            using (FileStream stream = new FileStream(Application.persistentDataPath + @"\ClientInfo.bin", FileMode.Open))
+            using (FileStream stream = new FileStream(Path.Combine(Application.persistentDataPath, "ClientInfo.bin"), FileMode.Open))
             {
                 return ProtoBuf.PlanetX.Deserialize<ClientInformation>(stream);
             }
@@ -552,9 +561,10 @@ public class LeaderboardClient
         ClientInformation Result = new ClientInformation();
         try
         {
-            using (FileStream stream = new FileStream(Application.persistentDataPath + @"\ClientInfo.bin", FileMode.OpenOrCreate))
+            using (FileStream stream = new FileStream(Path.Combine(Application.persistentDataPath, "ClientInfo.bin"), FileMode.OpenOrCreate))
             {
                 ProtoBuf.PlanetX.Serialize(stream, Result);
+                stream.SetLength(stream.Position);
             }
         }
         catch (Exception e) { Debug.Log("Creating Guid Problem: " + e.Message); }
@@ -565,7 +575,7 @@ public class LeaderboardClient
     {
         try
         {
-            using (FileStream stream = new FileStream(Application.persistentDataPath + @"\ClientInfo.bin", FileMode.OpenOrCreate))
+            using (FileStream stream = new FileStream(Path.Combine(Application.persistentDataPath, "ClientInfo.bin"), FileMode.OpenOrCreate))
             {
                 ProtoBuf.PlanetX.Serialize(stream, _info);
                 stream.SetLength(stream.Position);

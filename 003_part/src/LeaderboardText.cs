@@ -78,6 +78,8 @@ public class LeaderboardText : MonoBehaviour
 	public void UpdateCurrentLevel()
 	{
 		currentLevel = (int)levelSlider.value;
+		currentInfo = new LeaderboardInfo();
+		UpdateLeaderboard();
 		ParseLevelName();
 		UpdatePersonalTexts();
 	}

@@ -19,7 +19,7 @@ public class MenuContent : MonoBehaviour
 	MenuContentElements currentTarget;
 	bool menuActive = true;
 
-	void Awake()
+	void OnEnable()
 	{
 		GUIManager.menuEvent += GUIManager_menuEvent;
 	}
@@ -116,6 +116,7 @@ public class MenuContent : MonoBehaviour
 			{
 				_elements.parent.gameObject.SetActive(false);
 			}
+			_elements = null; // hidden: the next request for it shows it again
 		}
 		else if (_elements != null)
 		{ 

@@ -78,8 +78,8 @@ public class ModeSelector : MonoBehaviour {
 			case State.active: 
 				if(!activated)
 				{
-					// Returning to idle only changes the state; wandering resumes from wherever
-					// the object now is.
+					// Returning to idle stops a move to the front that is still running; wandering
+					// resumes from wherever the object now is.
 					BackToPatrol();
 					break;
 				}
@@ -108,6 +108,9 @@ public class ModeSelector : MonoBehaviour {
 
 	void BackToPatrol()
 	{
+		StopAllCoroutines();
+		busy = false;
 		currentState = State.idle;
+		distanceToTravel = Vector3.Distance(target, myTransform.position);
 	}
 }

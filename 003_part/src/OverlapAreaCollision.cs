@@ -118,6 +118,7 @@ public class OverlapAreaCollision
         }
         grounded = false;
         collidingAbove = false;
+        collidingWithPlatform = false;
         return _direction.y;
     }
 
@@ -160,7 +161,7 @@ public class OverlapAreaCollision
         return new Rect(
             boxCollider.bounds.min.x + (_vertical ? 0 : _direction.x),
             boxCollider.bounds.min.y + (_vertical ? _direction.y : 0),
-            boxCollider.bounds.size.x + (_vertical ? 0 : _direction.x),
-            boxCollider.bounds.size.y + (_vertical ? _direction.y : 0));
+            boxCollider.bounds.size.x,
+            boxCollider.bounds.size.y);
     }
 }

@@ -9,8 +9,8 @@ using PlanetXSerializableClasses;
 
 class PlanetXSaving 
 {
-	const string FILENAME = @"\GameData.bin";
-	static string filePath = Application.persistentDataPath + FILENAME;
+	const string FILENAME = "GameData.bin";
+	static string filePath = Path.Combine(Application.persistentDataPath, FILENAME);
 
 	static List<DataHeader> LoadDataHeadersFromFile()
 	{

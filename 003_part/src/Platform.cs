@@ -55,7 +55,8 @@ public class Platform : MonoBehaviour {
 	private void SelfDestroy()
 	{
 		Events.PlayerEvent -= new PXPlayerEventsDelegate (Events_PlayerEvent);
-        Events.Player_Event(PlayerEvents.PlatformDespawn);
+        if (myCollider.enabled) // not yet told by DestroyMe
+            Events.Player_Event(PlayerEvents.PlatformDespawn);
         AudioManager.instance.DeregisterAudioSource(myAudio);
 		Destroy (gameObject);
 	}

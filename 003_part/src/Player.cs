@@ -112,6 +112,7 @@ public class Player : MonoBehaviour {
                 StartCoroutine(PlayerDeath());
             else
             {
+                AudioManager.instance.DeregisterAudioSource(myAudio);
                 if (PXAds.instance)
                     PXAds.instance.PlayerDeath();
                 Events.Player_Event(PlayerEvents.Death);

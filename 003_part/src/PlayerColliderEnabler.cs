@@ -34,6 +34,7 @@ public class PlayerColliderEnabler : MonoBehaviour
 	public void HandleCollider(Sprite sprite)
 	{
 		currentCollider.enabled = false;
+		currentCollider = idleCollider;
 
 		foundSprite = false;
 

@@ -93,6 +93,7 @@ public class PlayerMovement : MonoBehaviour {
     {
         Events.ObjectSpawnedEvent -= new PXObjectSpawnedDelegate(Events_ObjectSpawnedEvent);
         Events.LevelSettingsEvent -= new PXLevelSettingsEvent(Events_LevelSettings);
+        AudioManager.instance.DeregisterAudioSource(myAudio);
     }
     
     private void Events_ObjectSpawnedEvent(ObjectTypes type, GameObject gameObject)

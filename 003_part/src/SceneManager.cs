@@ -121,9 +121,10 @@ public class SceneManager : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        if (instance != null)
+        if (instance != null && instance != this)
         {
             Destroy(gameObject);
+            return;
         }
         instance = this;
     }

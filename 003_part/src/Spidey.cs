@@ -170,6 +170,8 @@ public class Spidey : EnemyScript
         patrolIndex = -1;
         player = null;
         playerTransform = null;
+        playerSpotted = false;
+        chargeTimer = 0f;
 	    alive = true;
 	}
 
@@ -257,5 +259,6 @@ public class Spidey : EnemyScript
         }
         velocity.x = 0f;
         playerSpotted = false;
+        chargeTimer = 0f;
     }
 }

@@ -21,7 +21,7 @@ public class drawLine : MonoBehaviour {
 		GL.LoadPixelMatrix();
 		GL.Begin(GL.LINES);
 		GL.Color(Color.red);
-		for(int i = 1; i < linePositions.Length - 1; i++)
+		for(int i = 0; i < linePositions.Length - 1; i++)
 		{
 			GL.Vertex3(linePositions[i].x, linePositions[i].y, z);
 			GL.Vertex3(linePositions[i + 1].x, linePositions[i + 1].y, z);

@@ -29,7 +29,11 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public class UIBehaviour : MonoBehaviour { }
+    public class UIBehaviour : MonoBehaviour
+    {
+        protected virtual void OnEnable() { }
+        protected virtual void OnDisable() { }
+    }
 
     public class EventSystem : UIBehaviour
     {

@@ -33,10 +33,29 @@ static class Game
 		return data;
 	}
 
+	/// <summary>A Mono trust store (XDG_CONFIG_HOME) that holds the leaderboard server stand-in's certificate, made by README's cert-sync line.</summary>
+	public static readonly string Trusting = TrustStore();
+	/// <summary>The trust store the game and server start with.</summary>
+	public static string ConfigHome = Trusting;
+
+	static string TrustStore()
+	{
+		var config = NewData();
+		var info = new ProcessStartInfo("cert-sync", "--user \"" + Path.Combine(Root, "stubs/LeaderboardServer/PlanetXTest.crt") + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+		info.EnvironmentVariables["XDG_CONFIG_HOME"] = config;
+		using (var sync = Process.Start(info))
+		{
+			sync.StandardOutput.ReadToEnd();
+			sync.WaitForExit();
+		}
+		return config;
+	}
+
 	public static Process Start(string exe, string data = null, string arguments = "")
 	{
 		var info = new ProcessStartInfo("mono", "\"" + exe + "\" " + arguments) { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
-		info.EnvironmentVariables["MONO_IOMAP"] = "all";
+		info.EnvironmentVariables.Remove("MONO_IOMAP"); // the game joins its own paths, with nothing to map a backslash
+		info.EnvironmentVariables["XDG_CONFIG_HOME"] = ConfigHome;
 		if (data != null)
 			info.EnvironmentVariables["PLANETX_DATA_PATH"] = data;
 		return Process.Start(info);

@@ -63,12 +63,12 @@ public class OnlineTests : IClassFixture<Services>
 	static string[] CreateAccount(string user, string password, string confirmPassword, string email, string confirmEmail)
 	{
 		return new[] { "type Username " + user, "type Password " + password, "type Confirm Password " + confirmPassword, "type Email " + email,
-			"type Confirm Email " + confirmEmail, "type Player Name " + user.ToUpper(), "click Create Account", "wait 0.2", "pause 1", "wait 0.5", "show" };
+			"type Confirm Email " + confirmEmail, "type Player Name " + user.ToUpper(), "click Create Account", "wait 0.2", "pause 1", "wait 0.5", "show", "click Hide Error", "wait 0.5" };
 	}
 
 	static string[] LogIn(string user, string password)
 	{
-		return new[] { "type Login Username " + user, "type Login Password " + password, "click Log In", "wait 0.2", "pause 2", "wait 0.5", "show" };
+		return new[] { "type Login Username " + user, "type Login Password " + password, "click Log In", "wait 0.2", "pause 2", "wait 0.5", "show", "click Hide Error", "wait 0.5" };
 	}
 
 	[Fact]
@@ -106,6 +106,18 @@ public class OnlineTests : IClassFixture<Services>
 		var again = Game.Play(device, Game.Join(Connect, new[] { "pause 2", "wait 0.5", "click Surface", "wait 1", "show" }));
 		Assert.Contains("Logged IN", again);
 		Assert.Contains("Level 1-1: 1-1 [Level completed]", again);
+
+		// a server whose certificate this machine does not trust gets no password
+		Game.ConfigHome = Game.NewData();
+		try
+		{
+			var untrusted = Game.Play(Game.NewData(), Game.Join(Connect, new[] { "click Login", "wait 1" }, LogIn("bob", "pw")));
+			Assert.DoesNotContain("Login succesful!", untrusted);
+		}
+		finally
+		{
+			Game.ConfigHome = Game.Trusting;
+		}
 	}
 
 	[Fact]

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using PlanetXSerializableClasses;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The rules the jobs rest on, run in this process on the engine stand-in, with a data folder of their own.</summary>
@@ -49,6 +50,101 @@ public class RuleTests
 		Assert.Equal(new[] { false, true }, states[1]);
 		Assert.InRange(results[2].x, 0.49f, 0.5f); // stops at the wall, 0.5 to the right
 		Assert.Equal(0f, results[2].y);
+
+		// a platform (layer 9) touched, then left: the contact ends with it
+		Box("Platform", 400, 0, 9);
+		var player = Box("Player", 400, 1.2f, 0);
+		var onPlatform = new OverlapAreaCollision();
+		onPlatform.Init(player.GetComponent<BoxCollider2D>(), 1 << 9);
+		onPlatform.Move(new Vector3(0, -0.5f));
+		Assert.True(onPlatform.collidingWithPlatform);
+		player.transform.position = new Vector3(400, 5, 0);
+		onPlatform.Move(new Vector3(0, -0.5f));
+		Assert.False(onPlatform.collidingWithPlatform);
+	}
+
+	[Fact]
+	public void PlayerColliderEnablerKeepsOneColliderOnAsTheSpriteChanges()
+	{
+		var player = new GameObject("Player Sprite");
+		player.SetActive(false);
+		player.AddComponent<SpriteRenderer>();
+		var idle = player.AddComponent<PolygonCollider2D>();
+		var walk = player.AddComponent<PolygonCollider2D>();
+		var walkSprite = new Sprite();
+		var colliders = player.AddComponent<PlayerColliderEnabler>();
+		colliders.idleCollider = idle;
+		colliders.walkSpriteColliders = new[] { new SpriteCollider { sprite = walkSprite, collider = walk } };
+		player.SetActive(true);
+		walk.enabled = false;
+		// walking, a sprite with no collider of its own (the idle one is used), then walking again
+		foreach (var sprite in new[] { walkSprite, new Sprite(), walkSprite })
+			colliders.HandleCollider(sprite);
+		Assert.True(walk.enabled);
+		Assert.False(idle.enabled);
+	}
+
+	[Fact]
+	public void APlatformTellsItsDespawnOnce()
+	{
+		new GameObject("AudioManager").AddComponent<AudioManager>();
+		var platform = new GameObject("Platform");
+		foreach (var type in new[] { typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(AudioSource), typeof(Animator), typeof(Platform) })
+			platform.AddComponent(type);
+		var despawns = 0;
+		PXPlayerEventsDelegate count = e => despawns += e == PlayerEvents.PlatformDespawn ? 1 : 0;
+		Events.PlayerEvent += count;
+		platform.GetComponent<Platform>().Init(1, new AudioClip { length = 0.5f });
+		Engine.Run(2);
+		Events.PlayerEvent -= count;
+		Assert.False(platform);
+		Assert.Equal(1, despawns);
+	}
+
+	[Fact]
+	public void MenuContentStillHearsMenuEventsWhenDisabledAndEnabledAgain()
+	{
+		new GameObject("Mode Select", typeof(RectTransform), typeof(ModeSelectWindow));
+		var panel = new GameObject("Surface Levels", typeof(RectTransform));
+		panel.SetActive(false);
+		var canvas = new GameObject("Canvas");
+		var content = canvas.AddComponent<MenuContent>();
+		content.levelSelect_Surface = new MenuContentElements { parent = panel.GetComponent<RectTransform>(), settings = new MenuContentSettings() };
+		canvas.SetActive(false);
+		canvas.SetActive(true);
+		GUIManager.ChangeMenuState(MenuState.LevelSelect_Surface);
+		Engine.Frame();
+		Assert.True(panel.activeSelf);
+	}
+
+	[Fact]
+	public void SceneManagerStaysTheOneWhenDisabledAndEnabledAgain()
+	{
+		var manager = new GameObject("SceneManager").AddComponent<SceneManager>();
+		manager.gameObject.SetActive(false);
+		manager.gameObject.SetActive(true);
+		Engine.Frame();
+		Assert.True(manager);
+		Assert.Same(manager, SceneManager.instance);
+	}
+
+	[Fact]
+	public void LeaderboardTextShowsALevelWithNoBoardYetEmpty()
+	{
+		var text = new GameObject("Leaderboard").AddComponent<LeaderboardText>();
+		text.platformText = new GameObject("Platform Top").AddComponent<Text>();
+		text.speedText = new GameObject("Speed Top").AddComponent<Text>();
+		text.levelText = new GameObject("Level").AddComponent<Text>();
+		text.levelSlider = new GameObject("Slider").AddComponent<Slider>();
+		var info = new LeaderboardInfo { level = 1 };
+		info.speedChallenge.Add(new LeaderboardElement { playerName = "EVE", data = 5.74f });
+		Client.leaderboardInfo[0] = info;
+		Engine.Frame();
+		Assert.Contains("1. EVE - 5.74", text.speedText.text);
+		text.AddToCurrentLevel();
+		Engine.Frame();
+		Assert.Equal("LEVEL 1-2", text.levelText.text);
+		Assert.DoesNotContain("EVE", text.speedText.text);
 	}
 
 	[Fact]
