@@ -11,9 +11,9 @@ public class AudioManager : MonoBehaviour
     }
     public void UpdateSources()
     {
-        foreach(AudioSource _a in sfxSources)
+        foreach(AudioSource _source in sfxSources)
         {
-            _a.mute = !Options.optionSettings.sfx;
+            _source.mute = !Options.optionSettings.sfx;
         }
     }
     public void RegisterAudioSource(AudioSource _audioSource)

@@ -80,9 +80,9 @@ public class Client : MonoBehaviour, ILeaderboardMessageHandler
 	}
 
 	#region ILeaderboardMessageHandler
-	public void LevelDataReceived(int _i)
+	public void LevelDataReceived(int _level)
 	{
-		LevelStatistics.RemoveSentData(_i);
+		LevelStatistics.RemoveSentData(_level);
 	}
 
 	public void LevelRankData(int _level, int _rank)

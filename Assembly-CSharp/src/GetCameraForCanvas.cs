@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GetCameraForCanvas : MonoBehaviour
 {
-	void OnLevelWasLoaded(int _i)
+	void OnLevelWasLoaded(int _level)
 	{
 		GetComponent<Canvas>().worldCamera = Camera.main;
 	}

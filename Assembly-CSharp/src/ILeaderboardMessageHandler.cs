@@ -2,7 +2,7 @@ using UnityEngine;
 
 public interface ILeaderboardMessageHandler
 {
-	void LevelDataReceived(int _i);
+	void LevelDataReceived(int _level);
 	void LevelRankData(int _level, int _rank);
 	void LoginMessage(string _message);
 	void LeaderboardData(PlanetXSerializableClasses.LeaderboardInfo _info);

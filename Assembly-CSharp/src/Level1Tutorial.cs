@@ -182,17 +182,17 @@ public class Level1Tutorial : MonoBehaviour
         }
     }
 
-    IEnumerator SixthTutorial(Transform player)
+    IEnumerator SixthTutorial(Transform playerTransform)
     {
-        while (player.position.x < xPositionTriggerSixthTutorial)
+        while (playerTransform.position.x < xPositionTriggerSixthTutorial)
         {
             yield return new WaitForSeconds(1);
         }
     }
 
-    IEnumerator SeventhTutorial(Transform player)
+    IEnumerator SeventhTutorial(Transform playerTransform)
     {
-        while (player.position.x < xPositionTriggerFinalTutorial)
+        while (playerTransform.position.x < xPositionTriggerFinalTutorial)
         {
             yield return new WaitForSeconds(1);
         }
@@ -203,11 +203,11 @@ public class Level1Tutorial : MonoBehaviour
 		DisableTutorials();
 		if(boxNumber > tutorialObjects.Length)
 			return;
-		GameObject ob = tutorialObjects[boxNumber - 1] as GameObject;
-        if (ob == null)
+		GameObject box = tutorialObjects[boxNumber - 1];
+        if (box == null)
         {
             return;
         }
-		ob.SetActive(true);
+		box.SetActive(true);
 	}
 }

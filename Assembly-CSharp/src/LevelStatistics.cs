@@ -59,11 +59,11 @@ public static class LevelStatistics
         pxData.HandleLevelData();
     }
 
-    public static void RemoveSentData(int _i)
+    public static void RemoveSentData(int _levelNumber)
     {
         for (var i = 0; i < pxData.dataUnhandled.Count; i++)
         {
-            if (pxData.dataUnhandled[i].levelNumber == _i && levelDataSent.Contains(pxData.dataUnhandled[i]))
+            if (pxData.dataUnhandled[i].levelNumber == _levelNumber && levelDataSent.Contains(pxData.dataUnhandled[i]))
             {
                 pxData.dataUnhandled.RemoveAt(i);
                 break;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MMParticleCollision : MonoBehaviour
 {
-    void OnParticleCollision(GameObject test)
+    void OnParticleCollision(GameObject other)
     {
         Debug.Log("Collision on " + name);
     }

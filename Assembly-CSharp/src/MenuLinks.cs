@@ -45,9 +45,9 @@ public class MenuLinks : MonoBehaviour
 		}
 	}
 
-	void OnLevelWasLoaded(int _i)
+	void OnLevelWasLoaded(int _level)
 	{
-		if (_i == 0)
+		if (_level == 0)
 		{
 			ShowStart();
 		}

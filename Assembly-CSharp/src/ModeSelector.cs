@@ -63,12 +63,12 @@ public class ModeSelector : MonoBehaviour {
 				}
 				if(distanceToTravel >0)
 				{
-					float temp;
-					// A normalized vector has length 1, so temp is just this frame's step,
+					float stepLength;
+					// A normalized vector has length 1, so stepLength is just this frame's step,
 					// deltaTime times normalSpeed, taken off the remaining distance.
-					temp = (target - myTransform.position).normalized.magnitude * Time.deltaTime * normalSpeed;
+					stepLength = (target - myTransform.position).normalized.magnitude * Time.deltaTime * normalSpeed;
 					myTransform.Translate((target - myTransform.position).normalized * Time.deltaTime * normalSpeed);
-					distanceToTravel -= temp;
+					distanceToTravel -= stepLength;
 				}
 				else
 				{

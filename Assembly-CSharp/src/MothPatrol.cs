@@ -11,8 +11,8 @@ public class MothPatrol : EnemyScript
     void Awake()
     {
         //For the yellow eye.
-        Animator temp = GetComponent<Animator>();
-        temp.SetInteger("Current Level", Application.loadedLevel);
+        Animator animator = GetComponent<Animator>();
+        animator.SetInteger("Current Level", Application.loadedLevel);
 
         if (Application.loadedLevel > 20 && Application.loadedLevel < 31)
             snowParticles.SetActive(true);

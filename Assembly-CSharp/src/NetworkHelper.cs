@@ -84,13 +84,13 @@ public class NetworkHelper
             var decryptor = rijAlg.CreateDecryptor();
 
             // Create the streams used for decryption.
-            using (var msEncrypt = new MemoryStream())
+            using (var msDecrypt = new MemoryStream())
             {
-                using (var csEncrypt = new CryptoStream(msEncrypt, decryptor, CryptoStreamMode.Write))
+                using (var csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Write))
                 {
-                    csEncrypt.Write(_message, 0, _message.Length);
-                    csEncrypt.FlushFinalBlock();
-                    return msEncrypt.ToArray();
+                    csDecrypt.Write(_message, 0, _message.Length);
+                    csDecrypt.FlushFinalBlock();
+                    return msDecrypt.ToArray();
                 }
             }
         }

@@ -633,13 +633,13 @@ global::ProtoBuf.ProtoWriter.WriteBytes(val, dest);
 				switch (val)
 				{
 					case global::PlanetXSerializableClasses.LevelChallenge.None:
-						global::ProtoBuf.ProtoWriter.WriteInt32((int)0, dest);
+						global::ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 						break;
 					case global::PlanetXSerializableClasses.LevelChallenge.PlatformChallenge:
-						global::ProtoBuf.ProtoWriter.WriteInt32((int)1, dest);
+						global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 						break;
 					case global::PlanetXSerializableClasses.LevelChallenge.SpeedChallenge:
-						global::ProtoBuf.ProtoWriter.WriteInt32((int)2, dest);
+						global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 						break;
 					default:
 						// A value other than the three named members, such as an integer cast to
@@ -1086,13 +1086,13 @@ global::ProtoBuf.ProtoReader.EndSubItem(token, source);
 		switch (value)
 		{
 			case global::PlanetXSerializableClasses.LevelChallenge.None:
-				global::ProtoBuf.ProtoWriter.WriteInt32((int)0, dest);
+				global::ProtoBuf.ProtoWriter.WriteInt32(0, dest);
 				break;
 			case global::PlanetXSerializableClasses.LevelChallenge.PlatformChallenge:
-				global::ProtoBuf.ProtoWriter.WriteInt32((int)1, dest);
+				global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 				break;
 			case global::PlanetXSerializableClasses.LevelChallenge.SpeedChallenge:
-				global::ProtoBuf.ProtoWriter.WriteInt32((int)2, dest);
+				global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 				break;
 			default:
 				global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, value);
@@ -1110,9 +1110,9 @@ global::ProtoBuf.ProtoReader.EndSubItem(token, source);
 		int raw = source.ReadInt32();
 		switch (raw)
 		{
-			case (int)0: return global::PlanetXSerializableClasses.LevelChallenge.None;
-			case (int)1: return global::PlanetXSerializableClasses.LevelChallenge.PlatformChallenge;
-			case (int)2: return global::PlanetXSerializableClasses.LevelChallenge.SpeedChallenge;
+			case 0: return global::PlanetXSerializableClasses.LevelChallenge.None;
+			case 1: return global::PlanetXSerializableClasses.LevelChallenge.PlatformChallenge;
+			case 2: return global::PlanetXSerializableClasses.LevelChallenge.SpeedChallenge;
 			// Any other number raises an error through the reader; the return after that call only
 			// completes this path.
 			default: source.ThrowEnumException(typeof(global::PlanetXSerializableClasses.LevelChallenge), raw); return default(global::PlanetXSerializableClasses.LevelChallenge);

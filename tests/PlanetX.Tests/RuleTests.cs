@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the jobs rest on, run in this process on the engine stand-in, with a data folder of their own.</summary>
+/// <summary>The rules the game rests on, run in this process on the engine stand-in, with a data folder of their own.</summary>
 public class RuleTests
 {
 	static readonly string data = Game.NewData();

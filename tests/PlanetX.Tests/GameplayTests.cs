@@ -3,8 +3,8 @@ using System.Linq;
 using PlanetXSerializableClasses;
 using Xunit;
 
-/// <summary>One short test a job, played from the start as a player would.</summary>
-public class JobTests
+/// <summary>Each test plays one part of the game from the start, as a player would.</summary>
+public class GameplayTests
 {
 	[Fact]
 	public void SaveAndLoadKeepProgressAndOptionsInGameData()
