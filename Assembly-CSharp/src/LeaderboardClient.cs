@@ -85,8 +85,11 @@ public class LeaderboardClient
         {
             // the attempt is over: CheckingConnection stops at the null socket and a later Connect may try again
             Debug.Log("GetServerIP: " + e.Message);
-            mySocketState.socket.Close();
-            mySocketState.socket = null;
+            lock (mySocketState)
+            {
+                mySocketState.socket.Close();
+                mySocketState.socket = null;
+            }
             tryingToConnect = false;
         }
     }
@@ -96,7 +99,9 @@ public class LeaderboardClient
         yield return null;
         while (true)
         {
-            if (mySocketState.socket != null && mySocketState.socket.Connected)
+            bool connected;
+            lock (mySocketState) connected = mySocketState.socket != null && mySocketState.socket.Connected;
+            if (connected)
             {
                 try
                 {
