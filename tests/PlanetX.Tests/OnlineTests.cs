@@ -53,7 +53,9 @@ public sealed class Services : IDisposable
 public class OnlineTests : IClassFixture<Services>
 {
 	readonly Services services;
-	static readonly string[] Connect = { "wait 0.5", "pause 2.5", "wait 0.5" };
+	// Frames run faster than real time: the connect may end after the first wait, and the handshake then starts in the
+	// second, so a third after a pause finds it done (and sends a remembered login).
+	static readonly string[] Connect = { "wait 0.5", "pause 2.5", "wait 0.5", "pause 1", "wait 0.5" };
 
 	public OnlineTests(Services services)
 	{
